@@ -52,7 +52,7 @@ public class StatDisplay : MonoBehaviour
     
     /// <summary>
     /// Halves the gap every 0.05 s until it is within 2, then snaps to amt: going from 0 to 100
-    /// shows 50, 75, 87, 93, 96, 98, 100.
+    /// shows 50, 75, 87, 93, 96, 98, 100. Stops once a newer value has come.
     /// </summary>
     IEnumerator SetValueAsync(int amt)
     {
@@ -72,9 +72,17 @@ public class StatDisplay : MonoBehaviour
             textDisplay.text = thisAmt.ToString();
             textDisplay.color = thisAmt >= 0 ? Color.black: Color.red;
             yield return new WaitForSeconds(0.05f);
+            if (trueValue != amt)
+            {
+                yield break;
+            }
         }
 
         yield return null;
+        if (trueValue != amt)
+        {
+            yield break;
+        }
         textDisplay.text = amt.ToString();
         textDisplay.color = amt >= 0 ? Color.black: Color.red;
     }

@@ -55,6 +55,12 @@ public class ViewTests
         SpriteRenderer icon;
         GameObject display = NewDisplay(out text, out icon);
         RunFrames(20);
+        // A newer value that comes while a count is running wins over that count.
+        display.GetComponent<StatDisplay>().SetValue(0);
+        RunFrames(1);
+        display.GetComponent<StatDisplay>().SetValue(1);
+        RunFrames(20);
+        Assert.Equal("1", text.text);
         display.GetComponent<StatDisplay>().SetValue(-1);
         RunFrames(20);
         Assert.Equal("-1", text.text);
